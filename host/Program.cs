@@ -11,6 +11,9 @@ using UnityEngine.UI;
 
 static class Program
 {
+	// The public fields, static ones too, that `set` writes and `show` prints.
+	const BindingFlags Fields = BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static;
+
 	static void Main ()
 	{
 		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
@@ -47,9 +50,9 @@ static class Program
 			Engine.Send (Find (a[1]), "OnTriggerEnter", ColliderOf (a[2]));
 			break;
 		case "collide":
-			GameObject other = Find (a[2]);
+			Collider other = ColliderOf (a[2]);
 			ContactPoint contact = new ContactPoint { point = other.transform.position, normal = Vector3.up };
-			Engine.Send (Find (a[1]), "OnCollisionEnter", new Collision { collider = ColliderOf (a[2]), contacts = new[] { contact } });
+			Engine.Send (Find (a[1]), "OnCollisionEnter", new Collision { collider = other, contacts = new[] { contact } });
 			break;
 		case "hold":
 			CF2Input.held.Add (Enum.Parse<KeyCode> (a[1], true));
@@ -61,7 +64,7 @@ static class Program
 			Find (a[1] == "left" ? "LeftStick" : "RightStick").GetComponent<TouchController> ().axes[a[2]] = float.Parse (a[3]);
 			break;
 		case "set":
-			var target = Find (a[1]).components.Select (c => (c, field: c.GetType ().GetField (a[2], BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static))).First (t => t.field != null);
+			var target = Find (a[1]).components.Select (c => (c, field: c.GetType ().GetField (a[2], Fields))).First (t => t.field != null);
 			target.field.SetValue (target.c, target.field.FieldType == typeof (GameObject) ? Find (a[3]) : Convert.ChangeType (a[3], target.field.FieldType));
 			break;
 		case "show" when a.Length == 1:
@@ -72,7 +75,7 @@ static class Program
 			Console.WriteLine (shown.name + ": active=" + shown.activeInHierarchy);
 			Console.WriteLine ("  position=" + shown.transform.position + " rotation=" + shown.transform.rotation + " scale=" + shown.transform.localScale);
 			foreach (Component c in shown.components.Where (c => !(c is UnityEngine.Transform))) {
-				var fields = c.GetType ().GetFields (BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static);
+				var fields = c.GetType ().GetFields (Fields);
 				Console.WriteLine ("  " + c.GetType ().Name + ": " + string.Join (", ", fields.Select (f => f.Name + "=" + Text (f.GetValue (c)))));
 			}
 			break;

@@ -523,7 +523,7 @@ namespace UnityEngine
 			return true;
 		}
 
-		internal static bool Send (GameObject o, string method, object value) => o.components.OfType<MonoBehaviour> ().ToList ().Select (b => Call (b, method, value)).ToList ().Contains (true);
+		internal static bool Send (GameObject o, string method, object value) => o.components.OfType<MonoBehaviour> ().ToList ().Count (b => Call (b, method, value)) > 0;
 	}
 }
 
