@@ -251,7 +251,7 @@ static class Program
 		heli.AddComponent<Collider> ();
 		simpleHeliController h = heli.AddComponent<simpleHeliController> ();
 		h.helibody = Make ("helibody", heli, 0, 2, 20).transform;
-		h.heliCenter = Make ("heliCenter", heli, 0, 2, 20).transform;
+		h.heliCenter = Make ("heliCenter", heli, 0, 1.5f, 20).transform;
 		h.firePos = Make ("firePos", heli, 0, 3, 20).transform;
 		h.waterFallPos = Make ("waterFallPos", heli, 0, 1, 20).transform;
 		h.left_touch_controller = Make ("LeftStick").AddComponent<TouchController> ();

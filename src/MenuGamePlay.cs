@@ -123,13 +123,14 @@ public class MenuGamePlay : MonoBehaviour
         {
             Destroy(GameObject.Find("SoldierTrigger"));
             Player.transform.root.gameObject.SetActive(true);
-            if (GameObject.Find("LHPanelLockMedium").activeInHierarchy == true)
+            if (GameObject.Find("LHPanelLockMedium") != null && GameObject.Find("LHPanelLockMedium").activeInHierarchy == true)
             {
 
                 GameObject.Find("LHPanelLockMedium").SetActive(false);
             }
             customControls.SetActive(true);
             minimap.SetActive(true);
+            openingTheLock = false;
         }
         Debug.Log("Mission Completed? :" + MissionCompleted);
         // Scenes 6 and 7 use the same rule of full health before the trigger goes.

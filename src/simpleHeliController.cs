@@ -50,7 +50,7 @@ public class simpleHeliController : MonoBehaviour
 	{
 		curEngineForce = maxEngineForce;			// 現在の浮力を最大浮力に設定
 		// RigidbodyのcenterOfMassを機体の重心に設定
-		this.gameObject.GetComponent<Rigidbody>().centerOfMass = heliCenter.position;
+		this.gameObject.GetComponent<Rigidbody>().centerOfMass = transform.InverseTransformPoint(heliCenter.position);
 		// 重力の設定
 		Physics.gravity = new Vector3(0.0f, -9.8f, 0.0f);
 	}
@@ -173,7 +173,7 @@ public class simpleHeliController : MonoBehaviour
 			if(right_touch_controller.GetAxis("Horizontal") < -0.5f || CF2Input.GetKey(KeyCode.A))		// 右仮想ジョイスティックの左か、キーボードで「A」が押された場合
 			{
 				leftRotateAngle += Time.fixedDeltaTime * 20.0f * 2.3f * 0.5f;
-				if(leftRotateAngle > 20)
+				if(leftRotateAngle > 23)
 				{
 					leftRotateAngle = 23;
 				}
@@ -297,7 +297,7 @@ public class simpleHeliController : MonoBehaviour
 		stopEngine = false;
 		// Resetting these flags lets the collision and trigger handlers react again.
 		initStateFlag = true;
-		helibody.rotation = Quaternion.identity;
+		helibody.localRotation = Quaternion.identity;
 		collisionEnterFlag = false;
 		triggerEnterFlag = false;
 		upFlyTime = 0.0f;
@@ -311,7 +311,7 @@ public class simpleHeliController : MonoBehaviour
 		{
 			stopEngine = true;			// エンジン停止
 		}
-		else if (dead == false && col.name != "Coll" && col.name != "col" && col.name != "pointCol" && col.name != "Alert" && col.tag != "sphere" && col.name != "LOC")
+		else if (dead == false && triggerEnterFlag == false && col.name != "Coll" && col.name != "col" && col.name != "pointCol" && col.name != "Alert" && col.tag != "sphere" && col.name != "LOC")
 		{
 			triggerEnterFlag = true;			// トリガー衝突フラグをセット
 			otherAudioSource.PlayOneShot(crashSound);	// 衝突時の音を鳴らす

@@ -335,6 +335,7 @@ namespace UnityEngine
 		public Transform root => parent == null ? this : parent.root;
 		public Transform GetChild (int index) => children[index];
 		public Transform FindChild (string name) => children.Find (c => c.name == name);
+		public Vector3 InverseTransformPoint (Vector3 point) => rotation.inverse * (point - position);
 		public void Rotate (Vector3 eulers) => localRotation = localRotation * Quaternion.Euler (eulers.x, eulers.y, eulers.z);
 		public void Rotate (Vector3 axis, float angle) => localRotation = localRotation * Quaternion.AngleAxis (angle, axis);
 	}

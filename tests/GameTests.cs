@@ -205,12 +205,13 @@ public class GameTests
 	[Fact]
 	public void LockPanelHidesThePlayerUntilTheLockOpens ()
 	{
-		var (shows, _) = Play (ToLevel (4), Do ("wait 7", "click Continue", "send Gameplay InstantiatePanelLock", "click PauseBtn", "click Resume", "wait 0.1"),
-			Do ("show \"FPS Player\"", "show Controls", "show Minimap", "set Gameplay LockHasOpened true", "wait 0.1", "show \"FPS Player\"", "show Controls", "show Minimap"),
+		var (shows, log) = Play (ToLevel (4), Do ("wait 7", "click Continue", "send Gameplay InstantiatePanelLock", "click PauseBtn", "click Resume", "wait 0.1"),
+			Do ("show \"FPS Player\"", "show Controls", "show Minimap", "set Gameplay LockHasOpened true", "wait 0.1", "click PauseBtn", "click Resume", "wait 0.1", "show \"FPS Player\"", "show Controls", "show Minimap"),
 			Do ("show SoldierTrigger", "show LHPanelLockMedium", "set Gameplay MissionCompleted true", "wait 0.1", "show HealthBar"));
 		Assert.Equal (new[] { "FPS Player: active=False", "Controls: active=False", "Minimap: active=False", "FPS Player: active=True", "Controls: active=True", "Minimap: active=True" },
 			shows[..6].Select (s => s.Split ('\n')[0]));
 		Assert.Equal (new[] { "No object SoldierTrigger", "LHPanelLockMedium: active=False", "HealthBar: active=False" }, shows[6..].Select (s => s.Split ('\n')[0]));
+		Assert.DoesNotContain ("Exception", log);
 	}
 
 	[Fact]
@@ -221,6 +222,7 @@ public class GameTests
 			Do ("stick right Vertical 1", "wait 1", "stick right Vertical -1", "show Heli", "show helibody", "wait 2", "show Heli", "show helibody", "stick right Vertical 0"),
 			Do ("stick right Horizontal 1", "wait 1", "stick right Horizontal 0", "show Heli", "wait 1", "show Heli", "hold H", "wait 1.5", "show Heli"));
 		Assert.Contains ("position=(0.00, 2.00, 20.00)", shows[0]);
+		Assert.Contains ("centerOfMass=(0.00, -0.50, 0.00)", shows[0]);
 		Assert.Equal (new[] { "False", "False", "True" }, shows[..3].Select (s => Regex.Match (s, "enable_control=(\\w+)").Groups[1].Value));
 		Assert.True (Numbers (shows[1], "position")[1] > 2);
 		Assert.True (Numbers (shows[3], "velocity")[0] > 0 && Numbers (shows[4], "rotation")[2] < 0, "strafe right banks right");
