@@ -317,7 +317,7 @@ namespace UnityEngine
 
 		public Vector3 position {
 			get => parent == null ? localPosition : parent.position + parent.rotation * localPosition;
-			set => localPosition = parent == null ? value : parent.rotation.inverse * (value - parent.position);
+			set => localPosition = parent == null ? value : parent.InverseTransformPoint (value);
 		}
 
 		public Quaternion rotation {
