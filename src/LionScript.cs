@@ -16,7 +16,7 @@ public class LionScript : MonoBehaviour {
 		// the hit point.
 		if(hits>3)
 		{
-		GameObject spawnedApple = Instantiate (Beef, point + new Vector3 (0f, 0.2f, 0f), Quaternion.identity) as GameObject;
+		Instantiate (Beef, point + new Vector3 (0f, 0.2f, 0f), Quaternion.identity);
 		Destroy (this.gameObject);
 		}
 	}
