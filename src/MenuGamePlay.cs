@@ -101,7 +101,7 @@ public class MenuGamePlay : MonoBehaviour
 		}
         if(ResumeMenu.activeInHierarchy) {
 
-            ResumeMenu.transform.FindChild("GameInstructions").GetComponent<Text>().text = InstructionsMessage.ToString();
+            ResumeMenu.transform.FindChild("GameInstructions").GetComponent<Text>().text = InstructionsMessage;
         }
         if (MissionCompleted==true)
         {
