@@ -282,7 +282,7 @@ public class MenuGamePlay : MonoBehaviour
     }
 
 
-    private IEnumerator levelChange(int levelName)
+    private IEnumerator levelChange(int levelIndex)
     {
         // Reset first because WaitForSeconds uses scaled time. Leaving a paused game would
         // otherwise never reach LoadScene.
@@ -290,7 +290,7 @@ public class MenuGamePlay : MonoBehaviour
         AlternateAdCall.CallInterstitialAd("LevelSelection");
         fadeTime = GameObject.Find("Fade").GetComponent<Fading>().BeginFade(1);
 		yield return new WaitForSeconds (fadeTime);
-        SceneManager.LoadScene(levelName);
+        SceneManager.LoadScene(levelIndex);
 
      }
 

@@ -88,13 +88,13 @@ public class SceneLoader : MonoBehaviour
         fadeTime = GameObject.Find("Fade").GetComponent<Fading>().BeginFade(-1);
     }
 
-    private IEnumerator levelChange(int levelName)
+    private IEnumerator levelChange(int levelIndex)
     {
 
         fadeTime = GameObject.Find("Fade").GetComponent<Fading>().BeginFade(1);
         yield return new WaitForSeconds(fadeTime);
 
-        SceneManager.LoadScene(levelName);
+        SceneManager.LoadScene(levelIndex);
         
     }
 
